@@ -1,0 +1,23 @@
+namespace Clock.Properties
+{
+
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "8.0.0.0")]
+    internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase
+    {
+
+        /// <summary>
+        /// Synchronized wraps the single shared instance so that reading and writing settings is
+        /// thread-safe.
+        /// </summary>
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+
+        public static Settings Default
+        {
+            get
+            {
+                return defaultInstance;
+            }
+        }
+    }
+}
