@@ -79,6 +79,7 @@ namespace Clock
         /// </summary>
         public void loadClockSetting(ClockCtrl.ClockCtrl clockControl)
         {
+            dsSetup.Tables["Setup"].Clear();
             if (File.Exists(Application.StartupPath + "\\Clock.xml"))
             {
                 dsSetup.ReadXml(Application.StartupPath + "\\Clock.xml");
@@ -92,6 +93,7 @@ namespace Clock
                 // Color.Empty.ToArgb() is 0, which FromArgb turns back into fully transparent
                 // black.
                 dataRow1["BackColor"] = Color.Empty.ToArgb();
+                dataRow1["BorderColor"] = Color.Black.ToArgb();
                 dataRow1["FaceColor"] = Color.Blue.ToArgb();
                 dataRow1["ScaleColor"] = Color.Yellow.ToArgb();
                 dataRow1["LabelsColor"] = Color.Black.ToArgb();
@@ -110,6 +112,7 @@ namespace Clock
             // Colours are kept as signed ARGB ints. Color.Red.ToArgb() is -65536 (0xFFFF0000),
             // negative because alpha 0xFF sets the sign bit.
             clockControl.BackColor = Color.FromArgb(Convert.ToInt32(dsSetup.Tables["Setup"].Rows[0]["BackColor"]));
+            clockControl.ClockBorderColor = Color.FromArgb(Convert.ToInt32(dsSetup.Tables["Setup"].Rows[0]["BorderColor"]));
             clockControl.ClockFaceColor = Color.FromArgb(Convert.ToInt32(dsSetup.Tables["Setup"].Rows[0]["FaceColor"]));
             clockControl.ClockScaleColor = Color.FromArgb(Convert.ToInt32(dsSetup.Tables["Setup"].Rows[0]["ScaleColor"]));
             clockControl.ClockLabelsColor = Color.FromArgb(Convert.ToInt32(dsSetup.Tables["Setup"].Rows[0]["LabelsColor"]));
@@ -129,6 +132,7 @@ namespace Clock
             dsSetup.Tables["Setup"].Rows[0]["ShowSecondHand"] = clockControl.ClockShowSecondHand;
             dsSetup.Tables["Setup"].Rows[0]["UpdatesPerSecond"] = clockControl.ClockUpdatesPerSecond;
             dsSetup.Tables["Setup"].Rows[0]["BackColor"] = clockControl.BackColor.ToArgb();
+            dsSetup.Tables["Setup"].Rows[0]["BorderColor"] = clockControl.ClockBorderColor.ToArgb();
             dsSetup.Tables["Setup"].Rows[0]["FaceColor"] = clockControl.ClockFaceColor.ToArgb();
             dsSetup.Tables["Setup"].Rows[0]["ScaleColor"] = clockControl.ClockScaleColor.ToArgb();
             dsSetup.Tables["Setup"].Rows[0]["LabelsColor"] = clockControl.ClockLabelsColor.ToArgb();

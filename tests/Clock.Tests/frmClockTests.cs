@@ -1,8 +1,10 @@
 using System;
+using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using ClockCtrl;
 using Xunit;
 
 namespace Clock.Tests
@@ -63,6 +65,44 @@ namespace Clock.Tests
             Assert.True(clock.Focused);
             raise(clock, "OnKeyDown", new KeyEventArgs(Keys.A));
             Assert.True(form.IsDisposed);
+        }
+
+        /// <summary>Program's /c branch, with changes made through the dialog's own controls.</summary>
+        private static void configure(bool euClock, int updatesPerSecond, Color borderColor)
+        {
+            frmClock clockForm = new frmClock(IntPtr.Zero);
+            ClockCtrl.ClockCtrl clockCtrl = new ClockCtrl.ClockCtrl();
+            clockForm.loadClockSetting(clockCtrl);
+            using (frmClockSetup setup = new frmClockSetup(clockCtrl))
+            {
+                setup.Show();
+                find<RadioButton>(setup, euClock ? "rbEUclock" : "rbStandardClock").Checked = true;
+                find<CheckBox>(setup, "chkShowSecondHand").Checked = false;
+                find<NumericUpDown>(setup, "numUpdatesPerSecond").Value = updatesPerSecond;
+                // The colour button's handler hands its ColorDialog's choice to the preview clock.
+                find<ClockCtrl.ClockCtrl>(setup, "clockCtrl").ClockBorderColor = borderColor;
+                find<Button>(setup, "btnOK").PerformClick();
+                Assert.True(setup.ClockPropertiesChanged);
+            }
+            clockForm.saveClockSetting(clockCtrl);
+        }
+
+        [Fact]
+        public void SettingsChangedInTheDialogAreSavedAndLoadedBackInOneRow()
+        {
+            configure(false, 10, Color.Green);
+            configure(true, 5, Color.Orange);
+
+            ClockCtrl.ClockCtrl clock = clockOf(new frmClock(IntPtr.Zero));
+            Assert.True(clock.clockEUclock);
+            Assert.False(clock.ClockShowSecondHand);
+            Assert.Equal(5, clock.ClockUpdatesPerSecond);
+            Assert.Equal(Color.Orange.ToArgb(), clock.ClockBorderColor.ToArgb());
+            Assert.Equal(Color.Blue.ToArgb(), clock.ClockFaceColor.ToArgb());
+
+            DataSet saved = new DataSet();
+            saved.ReadXml(settingsFile);
+            Assert.Equal(1, saved.Tables["Setup"].Rows.Count);
         }
 
         [Fact]
