@@ -30,18 +30,18 @@ namespace Clock
 
         private System.Data.DataSet dsSetup;
         private System.Data.DataTable dtSetup;
-        private System.Data.DataColumn dataColumn5;
-        private System.Data.DataColumn dataColumn6;
-        private System.Data.DataColumn dataColumn7;
-        private System.Data.DataColumn dataColumn8;
-        private System.Data.DataColumn dataColumn9;
-        private System.Data.DataColumn dataColumn10;
-        private System.Data.DataColumn dataColumn11;
-        private System.Data.DataColumn dataColumn12;
-        private System.Data.DataColumn dataColumn13;
-        private System.Data.DataColumn dataColumn14;
-        private System.Data.DataColumn dataColumn15;
-        private System.Data.DataColumn dataColumn16;
+        private System.Data.DataColumn dcEUClock;
+        private System.Data.DataColumn dcShowSecondHand;
+        private System.Data.DataColumn dcUpdatesPerSecond;
+        private System.Data.DataColumn dcBackColor;
+        private System.Data.DataColumn dcBorderColor;
+        private System.Data.DataColumn dcFaceColor;
+        private System.Data.DataColumn dcScaleColor;
+        private System.Data.DataColumn dcLabelsColor;
+        private System.Data.DataColumn dcTextColor;
+        private System.Data.DataColumn dcHourHandColor;
+        private System.Data.DataColumn dcMinuteHandColor;
+        private System.Data.DataColumn dcSecondHandColor;
 
         private struct RECT
         {
@@ -86,22 +86,22 @@ namespace Clock
             }
             else
             {
-                DataRow dataRow1 = dsSetup.Tables["Setup"].NewRow();
-                dataRow1["EUclock"] = true;
-                dataRow1["ShowSecondHand"] = true;
-                dataRow1["UpdatesPerSecond"] = 25;
+                DataRow defaultRow = dsSetup.Tables["Setup"].NewRow();
+                defaultRow["EUclock"] = true;
+                defaultRow["ShowSecondHand"] = true;
+                defaultRow["UpdatesPerSecond"] = 25;
                 // Color.Empty.ToArgb() is 0, which FromArgb turns back into fully transparent
                 // black.
-                dataRow1["BackColor"] = Color.Empty.ToArgb();
-                dataRow1["BorderColor"] = Color.Black.ToArgb();
-                dataRow1["FaceColor"] = Color.Blue.ToArgb();
-                dataRow1["ScaleColor"] = Color.Yellow.ToArgb();
-                dataRow1["LabelsColor"] = Color.Black.ToArgb();
-                dataRow1["TextColor"] = Color.Black.ToArgb();
-                dataRow1["HourHandColor"] = Color.Black.ToArgb();
-                dataRow1["MinuteHandColor"] = Color.Black.ToArgb();
-                dataRow1["SecondHandColor"] = Color.Red.ToArgb();
-                dsSetup.Tables["Setup"].Rows.Add(dataRow1);
+                defaultRow["BackColor"] = Color.Empty.ToArgb();
+                defaultRow["BorderColor"] = Color.Black.ToArgb();
+                defaultRow["FaceColor"] = Color.Blue.ToArgb();
+                defaultRow["ScaleColor"] = Color.Yellow.ToArgb();
+                defaultRow["LabelsColor"] = Color.Black.ToArgb();
+                defaultRow["TextColor"] = Color.Black.ToArgb();
+                defaultRow["HourHandColor"] = Color.Black.ToArgb();
+                defaultRow["MinuteHandColor"] = Color.Black.ToArgb();
+                defaultRow["SecondHandColor"] = Color.Red.ToArgb();
+                dsSetup.Tables["Setup"].Rows.Add(defaultRow);
             }
 
             // Column lookup by name falls back to a case-insensitive match, so "EUclock" finds the
@@ -239,18 +239,18 @@ namespace Clock
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmClock));
             this.dsSetup = new System.Data.DataSet();
             this.dtSetup = new System.Data.DataTable();
-            this.dataColumn5 = new System.Data.DataColumn();
-            this.dataColumn6 = new System.Data.DataColumn();
-            this.dataColumn7 = new System.Data.DataColumn();
-            this.dataColumn8 = new System.Data.DataColumn();
-            this.dataColumn9 = new System.Data.DataColumn();
-            this.dataColumn10 = new System.Data.DataColumn();
-            this.dataColumn11 = new System.Data.DataColumn();
-            this.dataColumn12 = new System.Data.DataColumn();
-            this.dataColumn13 = new System.Data.DataColumn();
-            this.dataColumn14 = new System.Data.DataColumn();
-            this.dataColumn15 = new System.Data.DataColumn();
-            this.dataColumn16 = new System.Data.DataColumn();
+            this.dcEUClock = new System.Data.DataColumn();
+            this.dcShowSecondHand = new System.Data.DataColumn();
+            this.dcUpdatesPerSecond = new System.Data.DataColumn();
+            this.dcBackColor = new System.Data.DataColumn();
+            this.dcBorderColor = new System.Data.DataColumn();
+            this.dcFaceColor = new System.Data.DataColumn();
+            this.dcScaleColor = new System.Data.DataColumn();
+            this.dcLabelsColor = new System.Data.DataColumn();
+            this.dcTextColor = new System.Data.DataColumn();
+            this.dcHourHandColor = new System.Data.DataColumn();
+            this.dcMinuteHandColor = new System.Data.DataColumn();
+            this.dcSecondHandColor = new System.Data.DataColumn();
             this.clockCtrl = new ClockCtrl.ClockCtrl();
             ((System.ComponentModel.ISupportInitialize)(this.dsSetup)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.dtSetup)).BeginInit();
@@ -265,79 +265,79 @@ namespace Clock
             // dtSetup
             // 
             this.dtSetup.Columns.AddRange(new System.Data.DataColumn[] {
-            this.dataColumn5,
-            this.dataColumn6,
-            this.dataColumn7,
-            this.dataColumn8,
-            this.dataColumn9,
-            this.dataColumn10,
-            this.dataColumn11,
-            this.dataColumn12,
-            this.dataColumn13,
-            this.dataColumn14,
-            this.dataColumn15,
-            this.dataColumn16});
+            this.dcEUClock,
+            this.dcShowSecondHand,
+            this.dcUpdatesPerSecond,
+            this.dcBackColor,
+            this.dcBorderColor,
+            this.dcFaceColor,
+            this.dcScaleColor,
+            this.dcLabelsColor,
+            this.dcTextColor,
+            this.dcHourHandColor,
+            this.dcMinuteHandColor,
+            this.dcSecondHandColor});
             this.dtSetup.TableName = "Setup";
             // 
-            // dataColumn5
+            // dcEUClock
             // 
-            this.dataColumn5.ColumnName = "EUClock";
-            this.dataColumn5.DataType = typeof(bool);
+            this.dcEUClock.ColumnName = "EUClock";
+            this.dcEUClock.DataType = typeof(bool);
             // 
-            // dataColumn6
+            // dcShowSecondHand
             // 
-            this.dataColumn6.ColumnName = "ShowSecondHand";
-            this.dataColumn6.DataType = typeof(bool);
+            this.dcShowSecondHand.ColumnName = "ShowSecondHand";
+            this.dcShowSecondHand.DataType = typeof(bool);
             // 
-            // dataColumn7
+            // dcUpdatesPerSecond
             // 
-            this.dataColumn7.ColumnName = "UpdatesPerSecond";
-            this.dataColumn7.DataType = typeof(int);
+            this.dcUpdatesPerSecond.ColumnName = "UpdatesPerSecond";
+            this.dcUpdatesPerSecond.DataType = typeof(int);
             // 
-            // dataColumn8
+            // dcBackColor
             // 
-            this.dataColumn8.ColumnName = "BackColor";
-            this.dataColumn8.DataType = typeof(int);
+            this.dcBackColor.ColumnName = "BackColor";
+            this.dcBackColor.DataType = typeof(int);
             // 
-            // dataColumn9
+            // dcBorderColor
             // 
-            this.dataColumn9.ColumnName = "BorderColor";
-            this.dataColumn9.DataType = typeof(int);
+            this.dcBorderColor.ColumnName = "BorderColor";
+            this.dcBorderColor.DataType = typeof(int);
             // 
-            // dataColumn10
+            // dcFaceColor
             // 
-            this.dataColumn10.ColumnName = "FaceColor";
-            this.dataColumn10.DataType = typeof(int);
+            this.dcFaceColor.ColumnName = "FaceColor";
+            this.dcFaceColor.DataType = typeof(int);
             // 
-            // dataColumn11
+            // dcScaleColor
             // 
-            this.dataColumn11.ColumnName = "ScaleColor";
-            this.dataColumn11.DataType = typeof(int);
+            this.dcScaleColor.ColumnName = "ScaleColor";
+            this.dcScaleColor.DataType = typeof(int);
             // 
-            // dataColumn12
+            // dcLabelsColor
             // 
-            this.dataColumn12.ColumnName = "LabelsColor";
-            this.dataColumn12.DataType = typeof(int);
+            this.dcLabelsColor.ColumnName = "LabelsColor";
+            this.dcLabelsColor.DataType = typeof(int);
             // 
-            // dataColumn13
+            // dcTextColor
             // 
-            this.dataColumn13.ColumnName = "TextColor";
-            this.dataColumn13.DataType = typeof(int);
+            this.dcTextColor.ColumnName = "TextColor";
+            this.dcTextColor.DataType = typeof(int);
             // 
-            // dataColumn14
+            // dcHourHandColor
             // 
-            this.dataColumn14.ColumnName = "HourHandColor";
-            this.dataColumn14.DataType = typeof(int);
+            this.dcHourHandColor.ColumnName = "HourHandColor";
+            this.dcHourHandColor.DataType = typeof(int);
             // 
-            // dataColumn15
+            // dcMinuteHandColor
             // 
-            this.dataColumn15.ColumnName = "MinuteHandColor";
-            this.dataColumn15.DataType = typeof(int);
+            this.dcMinuteHandColor.ColumnName = "MinuteHandColor";
+            this.dcMinuteHandColor.DataType = typeof(int);
             // 
-            // dataColumn16
+            // dcSecondHandColor
             // 
-            this.dataColumn16.ColumnName = "SecondHandColor";
-            this.dataColumn16.DataType = typeof(int);
+            this.dcSecondHandColor.ColumnName = "SecondHandColor";
+            this.dcSecondHandColor.DataType = typeof(int);
             // 
             // clockCtrl
             // 
