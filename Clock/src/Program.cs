@@ -12,8 +12,7 @@ namespace Clock
         [STAThread]
         static void Main(string[] args)
         {
-            IntPtr parentHwnd = new IntPtr(0);
-            parentHwnd = IntPtr.Zero;
+            IntPtr parentHwnd = IntPtr.Zero;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 

@@ -208,11 +208,9 @@ namespace Clock
                 if (GetClientRect(parentHwnd, ref prect)) // we need to show in a small window in preview mode
                     Bounds = new Rectangle(prect.left, prect.top, prect.right - prect.left, prect.bottom - prect.top);
                 else
-                    Bounds = new Rectangle(0, 0, 0, 0);
+                    Bounds = Rectangle.Empty;
             }
         }
-
-        #region Windows Form Designer generated code
 
         private System.ComponentModel.IContainer components;
 
@@ -382,7 +380,6 @@ namespace Clock
             ((System.ComponentModel.ISupportInitialize)(this.dtSetup)).EndInit();
             this.ResumeLayout(false);
         }
-        #endregion
         #endregion
     }
 }
